@@ -312,7 +312,7 @@ public class GameController : MonoBehaviour {
         // The leaderboard gets meters, score times ten, matching the "0m" text. The report result
         // is ignored.
         long l = score * 10;
-        Social.ReportScore(l, "LEADERBOARD_ID_PLACEHOLDER", (bool success) => {
+        Social.ReportScore(l, SpikescapeGPGSIds.leaderboard_spikescape_leaderboard, (bool success) => {
         });
         gameOver0MenuParent.SetActive(false);
         gameOver1MenuParent.SetActive(true);
