@@ -100,6 +100,7 @@ public class GameController : MonoBehaviour {
     static System.Action<bool> pb;
     public float shakeAmount = 0.05f;
     public float decreaseFactor = 4f;
+    private Vector3 cameraStartPos;
     private int previousNumber = 5;
     private static bool soundBtnOnCheck = true;
     private static bool sfxBtnOnCheck = true;
@@ -111,6 +112,7 @@ public class GameController : MonoBehaviour {
     void Start()
     {
         this.Camera = GameObject.FindGameObjectWithTag("MainCamera");
+        cameraStartPos = Camera.transform.localPosition;
         Staticchecks.isGameOver = false;
         this.optionExploreBtnTogglebool = true;
         this.soundBtnToggleBool = true;
@@ -175,7 +177,7 @@ public class GameController : MonoBehaviour {
             // scaled time.
             if (shake > 0)
             {
-                Camera.transform.localPosition = Camera.transform.position + Random.insideUnitSphere * shakeAmount;
+                Camera.transform.localPosition = cameraStartPos + Random.insideUnitSphere * shakeAmount;
                 shake -= Time.deltaTime * decreaseFactor;
             }
         }
@@ -388,7 +390,8 @@ public class GameController : MonoBehaviour {
         {
             // Outside the main menu, a quit request opens the pause menu instead of the exit
             // prompt.
-            Staticchecks.timeScale = false;
+            Staticchecks.timeScale = true;
+            Time.timeScale = 0;
             pauseMenuParent.SetActive(true);
         }
     }

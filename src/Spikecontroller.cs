@@ -28,5 +28,8 @@ public class SpikeController : MonoBehaviour
             if (touch.phase == TouchPhase.Ended)
                 rb.velocity = Vector2.zero;
         }
+        // Also stops it when the fixed step missed the Ended touch.
+        else
+            rb.velocity = Vector2.zero;
     }
 }

@@ -69,14 +69,14 @@ public class SpriteSlicer : MonoBehaviour {
     public bool logdebug = true;
     // Use this for initialization
     void Start() {
+        FixedUpdate();
         if (sliceOnAwake)
             Slice();
     }
 
     private void FixedUpdate()
     {
-        // Slice reads the cached eSprite, so it must run after at least one FixedUpdate has stored
-        // it.
+        // Slice reads the cached eSprite, so Start stores it too before a slice on start.
         if (GetComponent<SpriteRenderer>())
         {
             eSprite = GetComponent<SpriteRenderer>().sprite;
@@ -209,7 +209,10 @@ public class SpriteSlicer : MonoBehaviour {
                 }
 
                 if (hasPixels) //Don't create a chunk if the chunk would be empty!
+                {
+                    Destroy(nTex);
                     continue;
+                }
 
                 nTex.SetPixels(nPixels.ToArray());
                 nTex.Apply(false);
@@ -268,8 +271,9 @@ public class SpriteSlicer : MonoBehaviour {
 
                         // Size is max minus min, so a single visible pixel column gives zero
                         // width.
-                        col.size = new Vector2(((float)maxW - (float)minW) / pixelsPerUnit.x, ((float)maxH - (float)minH) / pixelsPerUnit.y);
-                        col.offset = new Vector2(off_X / pixelsPerUnit.x, off_Y / pixelsPerUnit.y);
+                        // In the chunk's own units, since the chunk's scale applies to them.
+                        col.size = new Vector2(((float)maxW - (float)minW) / eSprite.pixelsPerUnit, ((float)maxH - (float)minH) / eSprite.pixelsPerUnit);
+                        col.offset = new Vector2(off_X / eSprite.pixelsPerUnit, off_Y / eSprite.pixelsPerUnit);
 
                     }
                 }
@@ -452,7 +456,13 @@ public class SpriteSlicer : MonoBehaviour {
         else
             yield return new WaitForSeconds(killDuration);
 
-        // Destroying the container also destroys every chunk parented to it.
+        // Destroying the container also destroys every chunk parented to it, but not the
+        // textures and sprites Slice made for them.
+        foreach (SpriteRenderer sp in sprites)
+        {
+            Destroy(sp.sprite.texture);
+            Destroy(sp.sprite);
+        }
         Destroy(this.gameObject);
     }
     #endregion

@@ -173,6 +173,11 @@ public class GameTests
         Assert.InRange((target - held).magnitude, 0.1f, 1f);
         Run("touch:1260,740,Ended", "wait:1");
         Assert.Equal(((Vector3)held).ToString(), Spikes.transform.position.ToString());
+        // Lifted while paused, the Ended touch comes when no fixed step runs.
+        Run("touch:960,540,Stationary", "click:PauseBtnFunc", "touch:960,540,Ended");
+        held = Spikes.transform.position;
+        Run("click:ResumeBtnFunc", "wait:1");
+        Assert.Equal(((Vector3)held).ToString(), Spikes.transform.position.ToString());
     }
 
     [Fact]
@@ -229,6 +234,24 @@ public class GameTests
         Assert.InRange(chunks[0].GetComponent<SpriteRenderer>().color.a, 0.3f, 0.7f);
         Run("wait:" + (slicer.killDuration / 2 + 0.1f));
         Assert.DoesNotContain(Engine.Objects, o => o.name.StartsWith("Chunk"));
+        Assert.All(chunks, c => Assert.True(c.GetComponent<SpriteRenderer>().sprite == null && c.GetComponent<SpriteRenderer>().sprite.texture == null));
+    }
+
+    [Fact]
+    public void SliceOnStartCutsAScaledSpriteIntoChunksWithCollidersOfTheirSize()
+    {
+        Run("wait:4");
+        var box = new GameObject("Box");
+        box.transform.localScale = new Vector3(2, 2, 1);
+        box.AddComponent<SpriteRenderer>().sprite = Game.Player.GetComponent<SpriteRenderer>().sprite;
+        SpriteSlicer slicer = box.AddComponent<SpriteSlicer>();
+        slicer.sliceOnAwake = slicer.chunksHaveCollision = true;
+        Run("wait:0.02");
+        GameObject chunk = Engine.Objects.First(o => o.name == "Chunk");
+        BoxCollider2D collider = chunk.GetComponent<BoxCollider2D>();
+        // Visible columns 0 to 31 and rows 0 to 15 of a 32 by 16 chunk, 0.02 world units a pixel at scale 2.
+        Assert.Equal(0.62f, collider.size.x * chunk.transform.localScale.x, 3);
+        Assert.Equal(0.30f, collider.size.y * chunk.transform.localScale.y, 3);
     }
 
     [Fact]
@@ -412,9 +435,13 @@ public class GameTests
     public void QuitDuringARunOpensThePauseMenu()
     {
         FreshRun();
-        Run("click:ApplicationQuit");
+        Run("wait:2.1", "click:ApplicationQuit");
         Assert.False(Game.ExitMenuParent.activeSelf);
         Assert.True(Game.pauseMenuParent.activeSelf);
+        Run("wait:20");
+        Assert.Equal(1, Game.score);
+        Run("click:ResumeBtnFunc", "wait:8");
+        Assert.Equal(2, Game.score);
     }
 
     [Fact]
