@@ -121,7 +121,7 @@ public static class Program
         GameObject spikes = Engine.Objects.FirstOrDefault(o => o.name == "Spikes");
         Console.WriteLine(
             $"t={Time.time:F2} scene={SceneManager.GetActiveScene().name} score={game?.scoreTxt.text} shown=[{shown}] Time.timeScale={Time.timeScale}"
-            + $" Staticchecks: isGameOver={Staticchecks.isGameOver} timeScale={Staticchecks.timeScale} fromRetryBt={Staticchecks.fromRetryBt} fromWatchAd={Staticchecks.fromWatchAd}"
+            + $" Staticchecks: isGameOver={Staticchecks.isGameOver} isStopped={Staticchecks.isStopped} fromRetryBt={Staticchecks.fromRetryBt} fromWatchAd={Staticchecks.fromWatchAd}"
             + $" sectors={Count<sector>()} wild={Count<WildSector>()} chunks={Engine.Objects.Count(o => o.name == "Chunk" && o.activeInHierarchy)}"
             + $" spikes={spikes?.transform.position} camera={Camera.main?.transform.position}");
     }

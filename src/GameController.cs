@@ -145,9 +145,9 @@ public class GameController : MonoBehaviour {
         // While paused, Time.timeScale is 0 and so deltaTime is 0, which holds the countdown.
         spawntimer -= Time.deltaTime;
         scoreTxt.text = score.ToString() + "0m";
-        // Staticchecks.timeScale true means stopped (pause or menu). Spawning runs only when it is
-        // false and the game is not over.
-        if (Staticchecks.timeScale == false)
+        // Stopped means paused or in a menu. Spawning runs only when not stopped and the game is
+        // not over.
+        if (Staticchecks.isStopped == false)
         {
             if (Staticchecks.isGameOver == false)
             {
@@ -248,7 +248,7 @@ public class GameController : MonoBehaviour {
         SoundManager.SetVolumeMusic(0.1f);
         // Both are needed: Time.timeScale freezes time-based motion, and the static flag stops
         // spawning in Update.
-        Staticchecks.timeScale = true;
+        Staticchecks.isStopped = true;
         Time.timeScale = 0;
 
         pauseMenuParent.SetActive(true);
@@ -257,7 +257,7 @@ public class GameController : MonoBehaviour {
     {
         SoundManager.PlaySFX("ButtonClick", loops: false, volume: 1);
         SoundManager.SetVolumeMusic(1f);
-        Staticchecks.timeScale = false;
+        Staticchecks.isStopped = false;
         pauseMenuParent.SetActive(false);
         Time.timeScale = 1;
     }
@@ -267,7 +267,7 @@ public class GameController : MonoBehaviour {
         // Time.timeScale survives a scene load, so it is restored before reloading. The stopped
         // flag keeps spawning off until Play.
         Time.timeScale = 1;
-        Staticchecks.timeScale = true;
+        Staticchecks.isStopped = true;
         SoundManager.SetVolumeMusic(1f);
         pauseMenuParent.SetActive(false);
         gameOver1MenuParent.SetActive(false);
@@ -281,14 +281,14 @@ public class GameController : MonoBehaviour {
         SoundManager.PlaySFX("ButtonClick", loops: false, volume: 1);
         // Read by Start after the reload to skip the main menu and help screen.
         Staticchecks.fromRetryBt = true;
-        Staticchecks.timeScale = false;
+        Staticchecks.isStopped = false;
         score = 0;
         SceneManager.LoadScene(SceneManager.GetActiveScene().name);
     }
     public void HelpScreenFirsttimeBt()
     {
         Time.timeScale = 1f;
-        Staticchecks.timeScale = false;
+        Staticchecks.isStopped = false;
         HelpScreenFirsttime.SetActive(false);
     }
     public void ShareMenuOnFunc()
@@ -390,7 +390,7 @@ public class GameController : MonoBehaviour {
         {
             // Outside the main menu, a quit request opens the pause menu instead of the exit
             // prompt.
-            Staticchecks.timeScale = true;
+            Staticchecks.isStopped = true;
             Time.timeScale = 0;
             pauseMenuParent.SetActive(true);
         }

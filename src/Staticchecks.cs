@@ -9,7 +9,7 @@ public class Staticchecks : MonoBehaviour
     /// <summary>
     /// Sections scroll only while this is false.
     /// </summary>
-    public static bool timeScale = true;
+    public static bool isStopped = true;
     public static bool fromRetryBt;
     public static bool fromWatchAd;
 

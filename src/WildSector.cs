@@ -17,7 +17,7 @@ public class WildSector : MonoBehaviour
     private float secspeed = 10;
     private void LateUpdate()
     {
-        if (Staticchecks.timeScale == false)
+        if (Staticchecks.isStopped == false)
         {
             // Moves left at 10 units per second and goes back to the pool once it is more than 30
             // units left of the camera.

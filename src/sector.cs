@@ -33,7 +33,7 @@ public class sector : MonoBehaviour
     }
     private void LateUpdate()
     {
-        if (Staticchecks.timeScale == false)
+        if (Staticchecks.isStopped == false)
         {
             transform.Translate(Vector2.left * secspeed * Time.deltaTime);
             // Despawns 20 units behind the camera, nearer than WildSector's 30.

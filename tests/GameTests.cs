@@ -19,7 +19,7 @@ public class GameTests
     public GameTests()
     {
         Staticchecks.isGameOver = Staticchecks.fromRetryBt = Staticchecks.fromWatchAd = false;
-        Staticchecks.timeScale = true;
+        Staticchecks.isStopped = true;
         Console.SetOut(output);
         Program.Boot();
     }
@@ -67,13 +67,13 @@ public class GameTests
         Assert.False(Game.mainMenuParent.activeSelf);
         Assert.True(Game.HelpScreenFirsttime.activeSelf);
         Assert.Equal(2, PlayerPrefs.GetInt("FirstTime"));
-        Assert.True(Staticchecks.timeScale);
+        Assert.True(Staticchecks.isStopped);
         Run("click:HelpScreenFirsttimeBt");
         Assert.False(Game.HelpScreenFirsttime.activeSelf);
-        Assert.False(Staticchecks.timeScale);
+        Assert.False(Staticchecks.isStopped);
         Run("click:MainMenuBtnFunc", "click:PlayBtnFunc");
         Assert.False(Game.HelpScreenFirsttime.activeSelf);
-        Assert.False(Staticchecks.timeScale);
+        Assert.False(Staticchecks.isStopped);
     }
 
     [Fact]
