@@ -55,7 +55,7 @@ public class GameController : MonoBehaviour {
     //UI Things
     public GameObject RestartBt;
     public GameObject currentObstcle;
-    int wildcardSapwnTime;
+    int wildcardSpawnCount;
 
     [Header("Texts")]
     public Text scoreTxt;
@@ -159,14 +159,14 @@ public class GameController : MonoBehaviour {
                     // The timer is reset to the interval, not added to.
                     spawntimer = sectorTimeInterval;
                     score++;
-                    wildcardSapwnTime++;
+                    wildcardSpawnCount++;
                     // The counter passes 10 on the 11th sector, so a bonus sector spawns with
                     // every 11th regular one.
-                    if (wildcardSapwnTime > 10)
+                    if (wildcardSpawnCount > 10)
                     {
                         GameObject go2 = SimplePool.Spawn(WildCardSector, this.SpawnPoint.transform.position, Quaternion.identity);
                         go2.transform.SetParent(SectorParent.transform);
-                        wildcardSapwnTime = 0;
+                        wildcardSpawnCount = 0;
                     }
                 }
             }

@@ -23,8 +23,8 @@ public class Intro : MonoBehaviour
         {
             if (success)
             {
-                string authCode = PlayGamesPlatform.Instance.GetIdToken();
-                Debug.Log("Id token received: " + !string.IsNullOrEmpty(authCode));
+                string idToken = PlayGamesPlatform.Instance.GetIdToken();
+                Debug.Log("Id token received: " + !string.IsNullOrEmpty(idToken));
             }
             else
             {

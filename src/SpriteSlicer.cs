@@ -141,7 +141,7 @@ public class SpriteSlicer : MonoBehaviour {
         // Integer division drops the remainder: a width of 100 in 3 columns gives 33-pixel chunks,
         // and the last pixel column is never used.
         int chunkWidth = Mathf.FloorToInt((wid / horChunks));
-        int chunckHeight = Mathf.FloorToInt((hei / vertChunks));
+        int chunkHeight = Mathf.FloorToInt((hei / vertChunks));
 
         System.Collections.Generic.List<SpriteRenderer> sprs = new System.Collections.Generic.List<SpriteRenderer>();
 
@@ -149,18 +149,18 @@ public class SpriteSlicer : MonoBehaviour {
 
         for (int vChunk = 0; vChunk < vertChunks; vChunk++)
         {
-            int startRow = vChunk * chunckHeight;
+            int startRow = vChunk * chunkHeight;
             for (int hChunk = 0; hChunk < horChunks; hChunk++)
             {
                 int startCol = hChunk * chunkWidth;
 
                 Texture2D nTex = Instantiate(eSprite.texture);
-                nTex.Resize(chunkWidth, chunckHeight);
+                nTex.Resize(chunkWidth, chunkHeight);
 
                 System.Collections.Generic.List<Color> nPixels = new System.Collections.Generic.List<Color>();
 
 
-                int minH = chunckHeight;
+                int minH = chunkHeight;
                 int maxH = 0;
                 int minW = chunkWidth;
                 int maxW = 0;
@@ -168,27 +168,27 @@ public class SpriteSlicer : MonoBehaviour {
                 // visible pixel.
                 bool hasPixels = true;
 
-                for (int cr = 0; cr < chunckHeight; cr++)
+                for (int cr = 0; cr < chunkHeight; cr++)
                 {
                     for (int cc = 0; cc < chunkWidth; cc++)
                     {
-                        Color mn = spriteMat[startRow + cr][startCol + cc];
+                        Color pixel = spriteMat[startRow + cr][startCol + cc];
 
                         if (fizzleEgdes)
                         {
                             // Pixels within pixelsToFizzle of any chunk edge lose between 0.2 and
                             // 1 alpha at random.
                             if (cc <= pixelsToFizzle || cc >= (chunkWidth - pixelsToFizzle)
-                                || cr <= pixelsToFizzle || cr >= (chunckHeight - pixelsToFizzle))
+                                || cr <= pixelsToFizzle || cr >= (chunkHeight - pixelsToFizzle))
                             {
-                                mn.a -= Random.Range(0.2f, 1);
+                                pixel.a -= Random.Range(0.2f, 1);
                             }
 
                         }
 
                         // Any positive alpha makes the chunk worth keeping; bounds are tracked
                         // only for the box collider.
-                        if (mn.a > 0)
+                        if (pixel.a > 0)
                         {
                             hasPixels = false;
                             if (chunksHaveCollision && !useAdvancedCollision)
@@ -204,7 +204,7 @@ public class SpriteSlicer : MonoBehaviour {
                             }
                         }
                         // Fills row by row from the bottom, the order SetPixels expects.
-                        nPixels.Add(mn);
+                        nPixels.Add(pixel);
                     }
                 }
 
@@ -266,7 +266,7 @@ public class SpriteSlicer : MonoBehaviour {
                         float off_X = (((float)maxW - (float)minW) / 2) + (float)minW;
                         off_X -= chunkWidth / 2f;
                         float off_Y = (((float)maxH - (float)minH) / 2) + (float)minH;
-                        off_Y -=  chunckHeight/ 2f;
+                        off_Y -=  chunkHeight/ 2f;
 
 
                         // Size is max minus min, so a single visible pixel column gives zero
