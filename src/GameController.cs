@@ -309,12 +309,10 @@ public class GameController : MonoBehaviour {
             PlayerPrefs.SetInt("highScore", score);
 
         }
-        int h = PlayerPrefs.GetInt("highScore");
-        bestScoreTxtAtGameOver1.text = "Best - "+ h.ToString()+"0m";
+        bestScoreTxtAtGameOver1.text = "Best - "+ PlayerPrefs.GetInt("highScore").ToString()+"0m";
         // The leaderboard gets meters, score times ten, matching the "0m" text. The report result
         // is ignored.
-        long l = score * 10;
-        Social.ReportScore(l, SpikescapeGPGSIds.leaderboard_spikescape_leaderboard, (bool success) => {
+        Social.ReportScore(score * 10, SpikescapeGPGSIds.leaderboard_spikescape_leaderboard, (bool success) => {
         });
         gameOver0MenuParent.SetActive(false);
         gameOver1MenuParent.SetActive(true);

@@ -140,8 +140,8 @@ public class SpriteSlicer : MonoBehaviour {
 
         // Integer division drops the remainder: a width of 100 in 3 columns gives 33-pixel chunks,
         // and the last pixel column is never used.
-        int chunkWidth = Mathf.FloorToInt((wid / horChunks));
-        int chunkHeight = Mathf.FloorToInt((hei / vertChunks));
+        int chunkWidth = wid / horChunks;
+        int chunkHeight = hei / vertChunks;
 
         System.Collections.Generic.List<SpriteRenderer> sprs = new System.Collections.Generic.List<SpriteRenderer>();
 
@@ -263,16 +263,16 @@ public class SpriteSlicer : MonoBehaviour {
 
                         // Centre of the visible pixels relative to the chunk centre: visible
                         // columns 2 to 30 in a 32-wide chunk give 14 + 2 - 16 = 0.
-                        float off_X = (((float)maxW - (float)minW) / 2) + (float)minW;
+                        float off_X = ((maxW - minW) / 2f) + minW;
                         off_X -= chunkWidth / 2f;
-                        float off_Y = (((float)maxH - (float)minH) / 2) + (float)minH;
+                        float off_Y = ((maxH - minH) / 2f) + minH;
                         off_Y -=  chunkHeight/ 2f;
 
 
                         // Size is max minus min, so a single visible pixel column gives zero
                         // width.
                         // In the chunk's own units, since the chunk's scale applies to them.
-                        col.size = new Vector2(((float)maxW - (float)minW) / eSprite.pixelsPerUnit, ((float)maxH - (float)minH) / eSprite.pixelsPerUnit);
+                        col.size = new Vector2((maxW - minW) / eSprite.pixelsPerUnit, (maxH - minH) / eSprite.pixelsPerUnit);
                         col.offset = new Vector2(off_X / eSprite.pixelsPerUnit, off_Y / eSprite.pixelsPerUnit);
 
                     }
