@@ -11,7 +11,6 @@ using GooglePlayGames;
 /// </summary>
 public class Intro : MonoBehaviour
 {
-    [SerializeField]
     void Start(){
         // Time scale is global, and a value of 0 left by an earlier scene would stall the
         // WaitForSeconds delays below.

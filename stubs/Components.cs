@@ -250,10 +250,6 @@ namespace UnityEngine
         {
         }
     }
-
-    public class SerializeField : Attribute
-    {
-    }
 }
 
 namespace UnityEngine.SocialPlatforms
